@@ -1,0 +1,28 @@
+/*
+ * Plain data record for one player projectile. It holds its scene object and renderer, its
+ * projectile type and state, both starting at their None and Inactive values, and its position,
+ * velocity and size.
+ */
+using UnityEngine;
+using Assets.Logic.Enums;
+
+namespace Assets.Logic.GameObjects
+{  
+    public class PlayerProjectileObject
+    {
+        public GameObject gameObject;
+        public Transform transform;
+        public SpriteRenderer renderer = null;
+
+        // projectile Type
+        public ProjectileType eType = ProjectileType.None;
+
+        // projectile state type
+        public ProjectileStateType eState = ProjectileStateType.Inactive;
+
+        // Positions and stuff
+        public Vector2 v2Position = new Vector2(0.0f, 0.0f);
+        public Vector2 v2Velocity = new Vector2(0.0f, 0.0f);
+        public Vector2 v2Size = new Vector2(0.0f, 0.0f);
+    }
+}

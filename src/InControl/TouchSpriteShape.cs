@@ -1,0 +1,11 @@
+/*
+ * Shapes a touch sprite can take: oval or rectangle.
+ */
+namespace InControl
+{
+	public enum TouchSpriteShape
+	{
+		Oval,
+		Rectangle
+	}
+}
