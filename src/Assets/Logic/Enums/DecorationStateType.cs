@@ -19,6 +19,7 @@ namespace Assets.Logic.Enums
 
 	public enum DecorationType
 	{
+		None = -1,
 		Plant1 = 0,
 		Plant2,
 		RisingBubble,

@@ -12,6 +12,7 @@ namespace Assets.Logic.Enums
 	{
 		Inactive = -1,
         Dead = 0,
+        None = 0,
         EnterPlayfield = 1,
 		MoveLeft = 2,
 		MoveRight = 3,
@@ -19,6 +20,7 @@ namespace Assets.Logic.Enums
 
 	public enum EnemyType
 	{
+		None = -1,
 		sub1 = 0,
         shark = 1, 
         jellyfish = 2,

@@ -16,6 +16,7 @@ namespace Assets.Logic.Enums
 
 	public enum ParticleType
 	{
+		None = -1,
 		Explosion = 0,
 		Hit
 	}

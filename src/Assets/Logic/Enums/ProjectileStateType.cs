@@ -16,6 +16,7 @@ namespace Assets.Logic.Enums
 
 	public enum ProjectileType
 	{
+		None = -1,
 		PlayerProjectile = 0,
 		EnemyProjectileNormal
 	}

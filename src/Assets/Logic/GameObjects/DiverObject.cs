@@ -22,7 +22,7 @@ namespace Assets.Logic.GameObjects
         public DiverStateType eState = DiverStateType.Inactive;
 
         // Facing type (left or right)
-        public FacingType eFacing = FacingType.Left;
+        public FacingType eFacing = FacingType.left;
  
         // Positions and stuff
         public Vector2 v2Position = new Vector2(0.0f, 0.0f);

@@ -22,7 +22,7 @@ namespace Assets.Logic.GameObjects
         public EnemyStateType eState = EnemyStateType.Inactive;
 
         // Facing type (left or right)
-        public FacingType eFacing = FacingType.Left;
+        public FacingType eFacing = FacingType.left;
 
         // Position and stuff
         public Vector2 v2Position = new Vector2(0.0f, 0.0f);

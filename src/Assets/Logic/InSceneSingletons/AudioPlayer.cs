@@ -79,7 +79,7 @@ namespace Assets.Logic.InSceneSingletons
         /// four slots, a fifth sound started while the first is still playing interrupts the first.
         /// If the clip lookup throws, the error is logged and the index is not advanced.
         /// </summary>
-        public void PlayLowPrioritySound(SoundType eSound, float pitch)
+        public void PlayLowPrioritySound(SoundType eSound, float pitch = 1.0f)
         {        
             try
             {
@@ -127,7 +127,7 @@ namespace Assets.Logic.InSceneSingletons
         /// then the first idle slot found scanning from 0, then the low-priority pool. Each stage
         /// has its own try, so a failure in one stage is logged and the next stage still runs.
         /// </summary>
-        public void PlayHighPrioritySound(SoundType eSound, float delay, float pitch)
+        public void PlayHighPrioritySound(SoundType eSound, float delay = 0.0f, float pitch = 1.0f)
         {        
             int iFreeChannel = -1;
             // See if last AudioSource used is free, then use it, if so, it will be the fastest
