@@ -157,6 +157,7 @@ namespace Assets.Logic.Managers
 		public void Reset()
 		{
 			this.CurPlayLevel = this.oConfiguration.LevelToStartAt - 1;
+			this.ClearedAllPlayLevels = false;
 			this.olLevelAnnounceTexts[ LEVEL_TEXT ].renderer.color = new Color( 1f, 1f, 1f, 0f );
 			this.olLevelAnnounceTexts[ LEVEL_TEXT ].gameObject.SetActive( false );
 			this.olLevelAnnounceTexts[ LEVEL_NUMBER ].renderer.color = new Color( 1f, 1f, 1f, 0f );
