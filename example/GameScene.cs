@@ -126,7 +126,7 @@ public class GameScene
     {
         config.LevelToStartAt = 1;
         config.LevelTotalDiversPer = new[] { 3, 3, 4, 4, 4, 5, 5, 5, 6, 6, 6, 6 };
-        config.LevelDelayBetweenDiversAppearance = new[] { 6f, 6f, 5.5f, 5.5f, 5f, 5f, 4.5f, 4.5f, 4f, 4f, 3.5f, 3.5f };
+        config.LevelDelayBetweenDiversAppearance = new[] { 12f, 11f, 10f, 9f, 8f, 8f, 7f, 7f, 6f, 6f, 5f, 5f };
         config.LevelDelayBetweenGroupAppearance = new[] { 5f, 5f, 4.5f, 4.5f, 4f, 4f, 3.5f, 3.5f, 3f, 3f, 2.5f, 2.5f };
         config.SubLaneYPositions = new[] { 32f, 16f, 0f, -16f };
         config.DiverMovementSpeed = new Vector2(16f, 0.5f);
@@ -225,13 +225,13 @@ public class GameScene
     // A key (KeyCode name) or a control of the pad (InControl name).
     public static bool IsInputName(string name)
     {
-        return Enum.TryParse(name, out KeyCode _) || PadControl(name) != null;
+        PropertyInfo control = typeof(InputDevice).GetProperty(name);
+        return IsKey(name, out KeyCode _) || (control != null && control.PropertyType == typeof(InputControl));
     }
 
-    static PropertyInfo PadControl(string name)
+    static bool IsKey(string name, out KeyCode key)
     {
-        PropertyInfo control = typeof(InputDevice).GetProperty(name);
-        return control != null && control.PropertyType == typeof(InputControl) ? control : null;
+        return Enum.TryParse(name, out key) && key.ToString() == name;
     }
 
     // Runs frames with the named keys and pad controls held, as the engine does: time advances,
@@ -241,7 +241,7 @@ public class GameScene
         List<KeyCode> keys = new List<KeyCode>();
         foreach (string name in names)
         {
-            if (Enum.TryParse(name, out KeyCode key))
+            if (IsKey(name, out KeyCode key))
                 keys.Add(key);
         }
         foreach (PropertyInfo control in typeof(InputDevice).GetProperties())
