@@ -16,15 +16,15 @@ using UnityEngine;
 
 public class GameScene
 {
-    public const float FrameTime = 1f / 60f;
+    const float FrameTime = 1f / 60f;
     const int PlayerLayer = 8, EnemyLayer = 9, LadderLayer = 10;
 
     public GameManager Manager;
     public Configuration Config;
     public Sprites Sprites;
     public AudioPlayer Audio;
-    public InputDevice Pad = new InputDevice();
-    public GameObject Title, Learn, Credits, Gameplay, PausedIndicator, GameWon, GameLost, Player;
+    readonly InputDevice Pad = new InputDevice();
+    public GameObject Learn, Credits, Gameplay, PausedIndicator, GameWon, GameLost;
     public List<GameObject> LostDigits = new List<GameObject>();
     public int Frame;
 
@@ -33,9 +33,11 @@ public class GameScene
     {
         foreach (Type type in typeof(GameManager).Assembly.GetTypes())
         {
+            if (type.Namespace == null || !type.Namespace.StartsWith("Assets.Logic"))
+                continue;
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             {
-                if (type.Namespace != null && type.Namespace.StartsWith("Assets.Logic") && !field.IsLiteral && !field.IsInitOnly)
+                if (!field.IsLiteral && !field.IsInitOnly)
                     field.SetValue(null, null);
             }
         }
@@ -55,16 +57,16 @@ public class GameScene
 
     void Build()
     {
-        Title = Make("Title", null);
-        Make("menucursor", Title, true);
-        Learn = Make("learn", Title);
-        Credits = Make("credits", Title);
-        Make("MessageScroller", Title);
+        GameObject title = Make("Title", null);
+        Make("menucursor", title, true);
+        Learn = Make("learn", title);
+        Credits = Make("credits", title);
+        Make("MessageScroller", title);
 
         Gameplay = Make("Gameplay", null);
-        Player = Make("Player", Gameplay, true);
-        Player.layer = PlayerLayer;
-        Box(Player, 14f, 7f, 0f);
+        GameObject player = Make("Player", Gameplay, true);
+        player.layer = PlayerLayer;
+        Box(player, 14f, 7f, 0f);
 
         GameObject enemies = Container("EnemiesContainer", Gameplay);
         foreach (string tag in new[] { "EnemySub", "EnemyShark", "EnemyJellyfish", "EnemyStingray" })
@@ -115,7 +117,7 @@ public class GameScene
         foreach (SoundType sound in Enum.GetValues(typeof(SoundType)))
             Audio.SoundsList.Add(new AudioClip(sound.ToString(), sound == SoundType.Tune ? 60f : 0.5f));
         Manager = main.AddComponent<GameManager>();
-        Manager.goStateTitle = Title;
+        Manager.goStateTitle = title;
         Manager.goStateGameplay = Gameplay;
         Manager.goGameWon = GameWon;
         Manager.goGameLost = GameLost;
