@@ -274,6 +274,12 @@ public class GameTests
         scene.Run(120);
         Assert.Equal(DiverStateType.RestGoingRight, diver.eState);
 
+        // An enemy moving away is no danger, nor is its end.
+        EnemyObject leaving = Enemy(EnemyType.shark, EnemyStateType.MoveLeft, FacingType.left, diver.v2Position + new Vector2(-16f, 0f));
+        scene.Run(1);
+        EnemyManager.SingleInstance.DamageEnemy(leaving.TransformID, 2, false);
+        Assert.Equal(DiverStateType.RestGoingRight, diver.eState);
+
         Enemy(EnemyType.shark, EnemyStateType.MoveLeft, FacingType.left, diver.v2Position + new Vector2(16f, 0f));
         scene.Run(1);
         Assert.Equal(DiverStateType.AvoidDangerGoLeft, diver.eState);

@@ -307,12 +307,12 @@ namespace Assets.Logic.Managers
             float enemysrawvelocity = oEnemyManager.GetEnemyXVelocity(oInfo.TargetTransformID);            
             if (enemysrawvelocity == 0.0f) return false;
 
-            oDiver.dangerTransformID = oInfo.TargetTransformID;
-
             Vector2 oEnemyPosition = oInfo.oTargetTransform.position;
 
             if ((oEnemyPosition.x < oDiver.v2Position.x) && (enemysrawvelocity < 0.0f)) return false;
             if ((oEnemyPosition.x > oDiver.v2Position.x) && (enemysrawvelocity > 0.0f)) return false;
+
+            oDiver.dangerTransformID = oInfo.TargetTransformID;
 
             if (oEnemyPosition.x < oDiver.v2Position.x)
             {
