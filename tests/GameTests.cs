@@ -99,7 +99,7 @@ public class GameTests
     {
         GameScene scene = GameScene.Boot();
         scene.Run(62);
-        scene.Run(1, "S");
+        scene.Run(1, "DPadDown");
         scene.Run(1, "Return");
         Assert.Equal("learn", scene.Screen);
         scene.Run(30);
@@ -118,7 +118,7 @@ public class GameTests
         scene.Run(1);
         scene.Run(1, "W");
         scene.Run(1);
-        scene.Run(1, "W");
+        scene.Run(1, "DPadUp");
         scene.Run(30);
         Assert.False(Engine.HasQuit);
         scene.Run(1, "Space");
@@ -139,6 +139,10 @@ public class GameTests
         scene.Run(20, "W");
         Assert.Equal(48f, Player.y);
         scene.Run(20, "S");
+        Assert.Equal(-40f, Player.y);
+        scene.Run(20, "DPadUp");
+        Assert.Equal(48f, Player.y);
+        scene.Run(20, "DPadDown");
         Assert.Equal(-40f, Player.y);
     }
 

@@ -264,8 +264,8 @@ namespace Assets.Logic.Managers
 		{
 			if( Input.GetKey( KeyCode.W )					){ return true; }
 			if( Input.GetKey( KeyCode.UpArrow 		)		){ return true; }
-			if( InControl.InputManager.ActiveDevice.DPadDown){ return true; }
-			if( InControl.InputManager.ActiveDevice.DPadY   < 0f	 ){ return true; }
+			if( InControl.InputManager.ActiveDevice.DPadUp){ return true; }
+			if( InControl.InputManager.ActiveDevice.DPadY   > 0f	 ){ return true; }
 			if( InControl.InputManager.ActiveDevice.LeftStickUp){ return true; }
 				return false;
 		}
@@ -274,8 +274,8 @@ namespace Assets.Logic.Managers
 		{
 			if( Input.GetKey( KeyCode.S )					){ return true; }
 			if( Input.GetKey( KeyCode.DownArrow 	)		){ return true; }
-			if( InControl.InputManager.ActiveDevice.DPadUp	   ){ return true; }
-			if( InControl.InputManager.ActiveDevice.DPadY   > 0f  ){ return true; }
+			if( InControl.InputManager.ActiveDevice.DPadDown	   ){ return true; }
+			if( InControl.InputManager.ActiveDevice.DPadY   < 0f  ){ return true; }
 			if( InControl.InputManager.ActiveDevice.LeftStickDown){ return true; }
 				return false;
 		}

@@ -241,10 +241,10 @@ namespace Assets.Logic.Managers
 			if(Input.GetKey(KeyCode.UpArrow))
 				return true;
 
-			if(InputManager.ActiveDevice.DPadDown)
+			if(InputManager.ActiveDevice.DPadUp)
 				return true;
 
-			if(InputManager.ActiveDevice.DPadY.Value < 0)
+			if(InputManager.ActiveDevice.DPadY.Value > 0)
 				return true;
 
 			if(InputManager.ActiveDevice.LeftStickUp)
@@ -261,10 +261,10 @@ namespace Assets.Logic.Managers
 			if(Input.GetKey(KeyCode.DownArrow))
 				return true;
 
-			if(InputManager.ActiveDevice.DPadUp)
+			if(InputManager.ActiveDevice.DPadDown)
 				return true;
 			
-			if(InputManager.ActiveDevice.DPadY.Value > 0)
+			if(InputManager.ActiveDevice.DPadY.Value < 0)
 				return true;
 
 			if(InputManager.ActiveDevice.LeftStickDown)
