@@ -42,9 +42,9 @@ public class GameTests
         return active;
     }
 
-    internal static EnemyObject Enemy(EnemyType type, EnemyStateType state, FacingType facing, Vector2 position)
+    internal static EnemyObject Enemy(EnemyType type, EnemyStateType state, FacingType facing, Vector2 position, int lane = -1)
     {
-        Assert.True(EnemyManager.SingleInstance.CreateEnemy(type, state, facing, position, -1));
+        Assert.True(EnemyManager.SingleInstance.CreateEnemy(type, state, facing, position, lane));
         return EnemyManager.SingleInstance.olEnemies.Find(enemy => enemy.eType == type && enemy.eState == state
             && enemy.v2Position.x == position.x && enemy.v2Position.y == position.y);
     }
@@ -150,7 +150,7 @@ public class GameTests
     public void ThreeTorpedoesDestroyAnEnemySubForItsScore()
     {
         GameScene scene = NewGame();
-        EnemyObject sub = Enemy(EnemyType.sub1, EnemyStateType.MoveLeft, FacingType.left, new Vector2(0f, Player.y + 6f));
+        EnemyObject sub = Enemy(EnemyType.sub1, EnemyStateType.MoveLeft, FacingType.left, new Vector2(0f, Player.y + 6f), 1);
 
         for (int hit = 1; hit <= 2; hit++)
         {
@@ -166,6 +166,12 @@ public class GameTests
         Assert.NotEmpty(ActiveChildren("ExplosionParticles"));
         scene.Run(60);
         Assert.Equal(1500, Hud.DisplayedScore);
+
+        // The fast sub from the surface takes no lane, though its pooled object held one.
+        Assert.True(EnemyManager.SingleInstance.CreateEnemy(EnemyType.sub1, EnemyStateType.MoveLeft, FacingType.left,
+            new Vector2(184f, 50f), -1, true));
+        Assert.True(sub.isExtraFast);
+        Assert.Equal(-1, sub.laneID);
     }
 
     [Fact]

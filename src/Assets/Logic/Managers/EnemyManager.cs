@@ -86,7 +86,7 @@ public bool CreateEnemy (EnemyType eType, EnemyStateType eState, FacingType eFac
 	
 	// Only non-special enemies get a lane ID.  Special enemies have
 	// unlikely trajectories.
-	if (isExtraFast == false) olEnemies[ndxInactive].laneID = laneID;
+	olEnemies[ndxInactive].laneID = isExtraFast ? -1 : laneID;
 	
 	// Setup enemy information specific to the type of enemy.
 	switch(eType) {
