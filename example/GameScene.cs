@@ -96,7 +96,7 @@ public class GameScene
         Make("ladder", ladder, true);
 
         Make("AirFull", Gameplay, true);
-        Children(Make("DiversRemainingContainer", Gameplay), "diverleft", 7, null);
+        Children(Make("DiversRemainingContainer", Gameplay), "diverleft", 6, null);
         Children(Make("ScoreContainer", Gameplay), "scoredigit", 6, null);
         Children(Make("ReserveSubsContainer", Gameplay), "reservesub", 6, null);
         Make("hintRescueAllDivers", Gameplay, true);

@@ -323,7 +323,11 @@ public class GameTests
     public void ClearingLevelTwelveWinsAndTheNextGameStartsAtLevelOne()
     {
         GameScene scene = NewGame();
-        while (LevelManager.SingleInstance.GetCurrentPlayLevel() < 12 || LevelManager.SingleInstance.DiversLeftToRescue > 1)
+        while (LevelManager.SingleInstance.GetCurrentPlayLevel() < 12)
+            LevelManager.SingleInstance.DecrementDiversToBeSavedCount();
+        Assert.Equal(6, LevelManager.SingleInstance.DiversLeftToRescue);
+        Assert.Equal(6, ActiveChildren("DiversRemainingContainer").Count);
+        while (LevelManager.SingleInstance.DiversLeftToRescue > 1)
             LevelManager.SingleInstance.DecrementDiversToBeSavedCount();
         RescueADiver(scene);
         scene.Run(1);

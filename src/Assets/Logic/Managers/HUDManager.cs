@@ -345,7 +345,7 @@ namespace Assets.Logic.Managers
         }
         private void UpdateDiversRemainingDisplay()
         {
-            for (int i = 0; i < olDiverIndicators.Count-1; i++)
+            for (int i = 0; i < olDiverIndicators.Count; i++)
             {
                 int DiverNumber = i + 1;
 
@@ -412,7 +412,7 @@ namespace Assets.Logic.Managers
             }
 
 
-            for (int i = 0; i < olDiverIndicators.Count-1; i++)
+            for (int i = 0; i < olDiverIndicators.Count; i++)
             {
                 int DiverNumber = i + 1;
 
