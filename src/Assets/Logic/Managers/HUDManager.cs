@@ -246,6 +246,10 @@ namespace Assets.Logic.Managers
             this.v2Position.y = -65f;
             this.v2Scale = Vector2.zero;
 
+            airSupply      = 100;
+            Score          = 0;
+            DisplayedScore = 0;
+
             // update it the first time
             UpdateAirSupplyDisplay();
             UpdateScoreDisplay();
@@ -276,10 +280,6 @@ namespace Assets.Logic.Managers
 
 
             goPausedIndicator.SetActive(false);
-
-            airSupply      = 100;
-            Score          = 0;
-            DisplayedScore = 0;
         }
 
         public void Update()
@@ -429,7 +429,7 @@ namespace Assets.Logic.Managers
         }
         private void UpdateReservedSubsDisplay()
         {
-            for (int i = 0; i < olReserveSubIndicators.Count-1; i++)
+            for (int i = 0; i < olReserveSubIndicators.Count; i++)
             {
                 int ReserveSubNumber= i + 1;
 
