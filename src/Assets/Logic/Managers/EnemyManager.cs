@@ -708,6 +708,9 @@ private void SetNewEnemyState (EnemyObject oEnemy, EnemyStateType eNewState) {
 				case EnemyType.sub1:
 					oEnemy.v2Velocity.x = oConfig.EnemySubSpeed.x;
 					oEnemy.v2Velocity.y = oConfig.EnemySubSpeed.y;
+					if (oEnemy.isExtraFast == true) {
+						oEnemy.v2Velocity.x = oEnemy.v2Velocity.x + (oEnemy.v2Velocity.x * 0.25f);
+					}
 					break;
 				case EnemyType.shark:
 					oEnemy.v2Velocity.x = oConfig.EnemySharkSpeed.x;

@@ -392,7 +392,7 @@ namespace Assets.Logic.Managers
 			switch( nRand )
 			{
 				case 0://One sub moving alone on a lane
-                    lane = Random.Range(0, this.oConfiguration.SubLaneYPositions.Length - 1);
+                    lane = Random.Range(0, this.oConfiguration.SubLaneYPositions.Length);
 					if ( this.LaneIsClear( lane ) )
 					{
 						v2.x = xPos;
@@ -408,7 +408,7 @@ namespace Assets.Logic.Managers
 				break;
 				
 				case 1://Two subs spaced out, one on lane and other either 1 above or below
-                    lane = Random.Range(0, (this.oConfiguration.SubLaneYPositions.Length) - 2);
+                    lane = Random.Range(0, (this.oConfiguration.SubLaneYPositions.Length) - 1);
 					if ( this.LaneIsClear( lane ) )
 					{
 						v2.x = xPos;
@@ -438,7 +438,7 @@ namespace Assets.Logic.Managers
 				break;
 				
 				case 2://3 Subs, build a triangle
-                    lane = Random.Range(0, (this.oConfiguration.SubLaneYPositions.Length) - 3);					
+                    lane = Random.Range(0, (this.oConfiguration.SubLaneYPositions.Length) - 2);					
 					if ( this.LaneIsClear( lane ) )
 					{
 						v2.x = xPos - ( 22f * ( int )eFacing );
