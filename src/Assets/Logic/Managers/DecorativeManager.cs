@@ -346,7 +346,7 @@ namespace Assets.Logic.Managers
                 oSharkPart.v2Velocity.x -= 1f * Time.deltaTime;
                 if (oSharkPart.v2Velocity.x < 1f) { oSharkPart.v2Velocity.x = 1f; }
             }
-            else
+            else if (oSharkPart.v2Velocity.x < -1f)
             {
                 oSharkPart.v2Velocity.x += 1f * Time.deltaTime;
                 if (oSharkPart.v2Velocity.x > -1f) { oSharkPart.v2Velocity.x = -1f; }
@@ -501,7 +501,7 @@ namespace Assets.Logic.Managers
             {
                 case DecorationStateType.WaitingToForm:
                     {
-                        oRisingBubble.stateTimer = UnityEngine.Random.Range(1, 2) * 10;
+                        oRisingBubble.stateTimer = UnityEngine.Random.Range(1, 3) * 10;
 
                         oRisingBubble.color.r = 1f;
                         oRisingBubble.color.g = 1f;
