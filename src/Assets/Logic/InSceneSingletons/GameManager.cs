@@ -118,6 +118,7 @@ namespace Assets.Logic.InSceneSingletons
                         if (Input.GetKey(KeyCode.Escape) == true)
                         {
                             SetNewGameState(GameStateType.Title);
+                            break;
                         }
 
                         if (GamePaused == true) { return; }
@@ -151,11 +152,13 @@ namespace Assets.Logic.InSceneSingletons
             if (oPlayerManager != null && oPlayerManager.Update() == false)
             {
                 SetNewGameState(GameStateType.LostGame);
+                return;
             }
 
             if (oEnemyManager != null && oEnemyManager.Update() == false)
             {
                 SetNewGameState(GameStateType.LostGame);
+                return;
             }
 
             if (oDiverManager != null )
