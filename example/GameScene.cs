@@ -280,16 +280,17 @@ public class GameScene
 
     public bool MusicOn
     {
-        get
+        get { return Playing(SoundType.Tune); }
+    }
+
+    public bool Playing(SoundType sound)
+    {
+        foreach (AudioSource source in Audio.gameObject.GetComponentsInChildren<AudioSource>(true))
         {
-            AudioClip tune = Audio.SoundsList[(int)SoundType.Tune];
-            foreach (AudioSource source in Audio.gameObject.GetComponentsInChildren<AudioSource>(true))
-            {
-                if (source.isPlaying && source.clip == tune)
-                    return true;
-            }
-            return false;
+            if (source.isPlaying && source.clip == Audio.SoundsList[(int)sound])
+                return true;
         }
+        return false;
     }
 
     // The six digits that the lost screen's sprites show.

@@ -49,16 +49,6 @@ public class GameTests
             && enemy.v2Position.x == position.x && enemy.v2Position.y == position.y);
     }
 
-    internal static bool Playing(GameScene scene, SoundType sound)
-    {
-        foreach (AudioSource source in scene.Audio.gameObject.GetComponentsInChildren<AudioSource>(true))
-        {
-            if (source.isPlaying && source.clip == scene.Audio.SoundsList[(int)sound])
-                return true;
-        }
-        return false;
-    }
-
     // A diver picked up where the sub is, then the sub goes under the ladder and up to it.
     internal static void RescueADiver(GameScene scene)
     {
@@ -261,7 +251,7 @@ public class GameTests
         Hud.RemoveAir(Hud.AirSupply - 30);
         while (Hud.AirSupply > 25)
             scene.Run(1);
-        Assert.True(Playing(scene, SoundType.Gameplay_AirAlarm));
+        Assert.True(scene.Playing(SoundType.Gameplay_AirAlarm));
 
         scene.Run(8, "W");
         scene.Run(60);
