@@ -186,10 +186,10 @@ public bool DamageEnemy (int TransformID, int damage, bool DelayExplosionSound) 
 // Used by the other enemy when its reducing its own range to fire at the player.
 public float GetEnemyXVelocity (int TransformID) {
 	// This. Function. Is. Ridiculous. Returns X-Velocity.
-	int gurp = GetIndexOfEnemy (TransformID);
-	if (gurp < 0) return 0;
-	if (IsAlive(olEnemies[gurp]) == false) return 0;
-	return olEnemies[gurp].v2Velocity.x;
+	int ndxEnemy = GetIndexOfEnemy (TransformID);
+	if (ndxEnemy < 0) return 0;
+	if (IsAlive(olEnemies[ndxEnemy]) == false) return 0;
+	return olEnemies[ndxEnemy].v2Velocity.x;
 }
 
 // Reset the manager for a new level.
