@@ -355,12 +355,12 @@ namespace Assets.Logic.Managers
             return index;
         }
 
-        private void UpdateDiverPositionByPixels(DiverObject oEnemy)
+        private void UpdateDiverPositionByPixels(DiverObject oDiver)
         {
-            Vector2 v = oEnemy.v2Position;
+            Vector2 v = oDiver.v2Position;
             v.x = (float)((int)v.x);
             v.y = (float)((int)v.y);
-            oEnemy.transform.position = v;
+            oDiver.transform.position = v;
         }
 
         private void AnimateSwimming( DiverObject oDiver)
