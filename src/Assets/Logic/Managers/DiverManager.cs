@@ -358,8 +358,8 @@ namespace Assets.Logic.Managers
         private void UpdateDiverPositionByPixels(DiverObject oDiver)
         {
             Vector2 v = oDiver.v2Position;
-            v.x = (float)((int)v.x);
-            v.y = (float)((int)v.y);
+            v.x = (int)v.x;
+            v.y = (int)v.y;
             oDiver.transform.position = v;
         }
 

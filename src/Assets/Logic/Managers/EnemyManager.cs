@@ -158,7 +158,7 @@ public bool DamageEnemy (int TransformID, int damage, bool DelayExplosionSound) 
 	}
 	
 	// Spawn a particle
-	oParticleManager.CreateParticleExplosion(ParticleType.Explosion, (Vector2)olEnemies[ndxEnemy].transform.position, 16);
+	oParticleManager.CreateParticleExplosion(ParticleType.Explosion, olEnemies[ndxEnemy].transform.position, 16);
 
 	// Increment the score.
 	oHUDManager.AddScore(olEnemies[ndxEnemy].scoreValue);

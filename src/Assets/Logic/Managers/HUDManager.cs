@@ -337,7 +337,7 @@ namespace Assets.Logic.Managers
 
             this.v2Position.x = -44f + (airSupply * 0.5f);
 
-            this.v2Scale.x = (float)airSupply;
+            this.v2Scale.x = airSupply;
             this.v2Scale.y = 6f;
 
             this.oFullAirTransform.position   = v2Position;
