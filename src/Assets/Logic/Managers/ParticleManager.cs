@@ -65,14 +65,9 @@ namespace Assets.Logic.Managers
 				return;
 			}
 			
-			Vector3 v3Start = new Vector3();
-			v3Start.x = v3InitialPosition.x;
-			v3Start.y = v3InitialPosition.y;
-			v3Start.z = v3InitialPosition.z;
-			
 			olParticles[ index ].v3Velocity = v3Velocity;
 			olParticles[ index ].gameObject.SetActive( true );
-			olParticles[ index ].transform.position = v3Start;
+			olParticles[ index ].transform.position = v3InitialPosition;
 			olParticles[ index ].color.r = 1f;
 			olParticles[ index ].color.g = 1f;
 			olParticles[ index ].color.b = 1f;
@@ -85,21 +80,21 @@ namespace Assets.Logic.Managers
 		{
 			for (int i = 0; i < ParticleCount; i++)
 			{
-				Vector2 v3Start = new Vector2();
+				Vector2 v2Velocity = new Vector2();
 				if (eType == ParticleType.Explosion)
 				{
-					v3Start.x = Random.Range(-1f, 1f) * 100f;
-					v3Start.y = Random.Range(-1f, 1f) * 100f;
-					this.CreateParticle(ParticleType.Explosion, v2InitialPosition, v3Start);
+					v2Velocity.x = Random.Range(-1f, 1f) * 100f;
+					v2Velocity.y = Random.Range(-1f, 1f) * 100f;
+					this.CreateParticle(ParticleType.Explosion, v2InitialPosition, v2Velocity);
 									   
-					v3Start.x = Random.Range(-1f, 1f) * 70f;
-					v3Start.y = Random.Range(-1f, 1f) * 70f;
-					this.CreateParticle(ParticleType.Hit, v2InitialPosition, v3Start);
+					v2Velocity.x = Random.Range(-1f, 1f) * 70f;
+					v2Velocity.y = Random.Range(-1f, 1f) * 70f;
+					this.CreateParticle(ParticleType.Hit, v2InitialPosition, v2Velocity);
 				}
 				
-				v3Start.x = Random.Range( -1f, 1f ) * 35f;
-				v3Start.y = Random.Range( -1f, 1f ) * 35f;
-				this.CreateParticle( ParticleType.Hit, v2InitialPosition, v3Start );
+				v2Velocity.x = Random.Range( -1f, 1f ) * 35f;
+				v2Velocity.y = Random.Range( -1f, 1f ) * 35f;
+				this.CreateParticle( ParticleType.Hit, v2InitialPosition, v2Velocity );
 			}
 		}
 		
