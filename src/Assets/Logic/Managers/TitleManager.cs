@@ -181,7 +181,7 @@ namespace Assets.Logic.Managers
 
 				int prev = (int)oCursor.eCurItem - 1;
 				if(prev < 0)
-					prev = 3;
+					prev = (int)MenuItemType.Quit;
 				oCursor.v2Position.y = menuItemPositions[prev];
 				oCursor.eCurItem = (MenuItemType)prev;
 
@@ -194,7 +194,7 @@ namespace Assets.Logic.Managers
 				oAudioPlayer.PlayHighPrioritySound(SoundType.Title_CursorMove, 0, 1);
 
 				int next = (int)oCursor.eCurItem + 1;
-				if(next > 3)
+				if(next > (int)MenuItemType.Quit)
 					next = 0;
 				oCursor.v2Position.y = menuItemPositions[next];
 				oCursor.eCurItem = (MenuItemType)next;
