@@ -1,5 +1,5 @@
 /*
- * Level phases: an introduction for each of two levels, then gameplay.
+ * Level phases: the level announcement fades in, then fades out, then gameplay.
  */
 using UnityEngine;
 
@@ -8,8 +8,8 @@ namespace Assets.Logic.Enums
 {
 	public enum LevelStateType
 	{
-		IntroduceLevel1 = 0,
-        IntroduceLevel2,
+		IntroduceLevelFadeIn = 0,
+        IntroduceLevelFadeOut,
 		GamePlay
 	}
 }

@@ -170,11 +170,11 @@ namespace Assets.Logic.Managers
 		{
 			switch( this.eState )
 			{
-				case LevelStateType.IntroduceLevel1:
+				case LevelStateType.IntroduceLevelFadeIn:
 					this.StateIntroduceFadeIn();
 				break;
 				
-				case LevelStateType.IntroduceLevel2:
+				case LevelStateType.IntroduceLevelFadeOut:
 					this.StateIntroduceFadeOut();
 				break;
 				
@@ -208,7 +208,7 @@ namespace Assets.Logic.Managers
 			}
 			else
 			{
-				this.SetNewState( LevelStateType.IntroduceLevel2 );
+				this.SetNewState( LevelStateType.IntroduceLevelFadeOut );
 			}
 		}
 		
@@ -662,14 +662,14 @@ namespace Assets.Logic.Managers
 			}
 			
 			// Start off the level
-			this.SetNewState( LevelStateType.IntroduceLevel1 );
+			this.SetNewState( LevelStateType.IntroduceLevelFadeIn );
 		}	
 		
 		private void SetNewState( LevelStateType eNewState )
 		{
 			switch( eNewState )
 			{
-				case LevelStateType.IntroduceLevel1:
+				case LevelStateType.IntroduceLevelFadeIn:
 					this.oAudioPlayer.PlayHighPrioritySound( SoundType.Gameplay_StartLevel, 0f, 1f );
 					this.fadeColor.r = 1f;
 					this.fadeColor.g = 1f;
