@@ -7,7 +7,7 @@ using Assets.Logic.Managers;
 using UnityEngine;
 using Xunit;
 
-// Each job of the game, played through GameManager in the example's scene.
+// Each thing the game does, played through GameManager in the example's scene.
 public class GameTests
 {
     // Boots to the title, waits out the menu's first second, chooses Start, and waits until the
