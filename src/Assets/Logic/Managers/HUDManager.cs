@@ -412,20 +412,7 @@ namespace Assets.Logic.Managers
             }
 
 
-            for (int i = 0; i < olDiverIndicators.Count; i++)
-            {
-                int DiverNumber = i + 1;
-
-                if (DiverNumber > DiversRemaining)
-                {
-                    olDiverIndicators[i].SetActive(false);
-                }
-                else
-                {
-                    olDiverIndicators[i].SetActive(true);
-                }
-
-            }
+            UpdateDiversRemainingDisplay();
         }
         private void UpdateReservedSubsDisplay()
         {
